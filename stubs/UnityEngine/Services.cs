@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             get
             {
-                string english = CultureInfo.GetCultureInfo(CultureInfo.CurrentCulture.TwoLetterISOLanguageName).EnglishName;
+                string english = CultureInfo.CurrentCulture.EnglishName.Split(' ')[0];
                 return Enum.TryParse(english, out SystemLanguage lang) ? lang : SystemLanguage.Unknown;
             }
         }
