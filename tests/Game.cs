@@ -1,0 +1,60 @@
+// The tests' one helper: starts the game as the start does, on fresh PlayerPrefs, and plays commands.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game : IDisposable
+{
+    protected readonly string Dir = Path.Combine(Path.GetTempPath(), "pathways-test-" + Guid.NewGuid().ToString("N"));
+
+    protected Game()
+    {
+        Directory.CreateDirectory(Dir);
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Dir, "prefs.json"));
+    }
+
+    public void Dispose() => Directory.Delete(Dir, true);
+
+    /// <summary>Starts the game from the Init scene; unless told, no server answers.</summary>
+    protected static void Start(string url = "") => Player.Boot(url);
+
+    /// <summary>Plays the commands; returns what the last one printed.</summary>
+    protected static string Play(params string[] commands) => commands.Select(Player.Play).LastOrDefault();
+
+    protected static GameObject Find(string path) => Player.Find(path);
+    protected static T Find<T>(string path) => Player.Find(path).GetComponent<T>();
+
+    /// <summary>A new player with a name, past the language and the intro, on the domain summary.</summary>
+    protected static void StartNamed(string name = "Ana")
+    {
+        Start();
+        Play("click EN", "click BttnStart", "type PlayerNameInput " + name);
+        for (int i = 0; i < 9; i++) Play("click ScreenIntro/NextBttn");
+    }
+
+    /// <summary>Answers the next file dialog titled so under Xvfb: the path typed and Return, or Escape when null.</summary>
+    protected static void AnswerDialog(string title, string path)
+    {
+        new Thread(() =>
+        {
+            string window = Xdotool("search --sync --onlyvisible --name ^" + title + "$").Split('\n')[0];
+            Xdotool("windowfocus --sync " + window);
+            Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
+            if (path != null) Xdotool("key Return");
+        }) { IsBackground = true }.Start();
+    }
+
+    static string Xdotool(string args)
+    {
+        var p = Process.Start(new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true });
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output.Trim();
+    }
+}
