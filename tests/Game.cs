@@ -25,7 +25,12 @@ public abstract class Game : IDisposable
     protected static void Start(string url = "") => Player.Boot(url);
 
     /// <summary>Plays the commands; returns what the last one printed.</summary>
-    protected static string Play(params string[] commands) => commands.Select(Player.Play).LastOrDefault();
+    protected static string Play(params string[] commands)
+    {
+        string output = null;
+        foreach (string command in commands) output = Player.Play(command);
+        return output;
+    }
 
     protected static GameObject Find(string path) => Player.Find(path);
     protected static T Find<T>(string path) => Player.Find(path).GetComponent<T>();
@@ -36,6 +41,13 @@ public abstract class Game : IDisposable
         Start();
         Play("click EN", "click BttnStart", "type PlayerNameInput " + name);
         for (int i = 0; i < 9; i++) Play("click ScreenIntro/NextBttn");
+    }
+
+    /// <summary>Sorts a domain's topics from the domain summary: each kept (File) or not (Trash), the "additional" one last.</summary>
+    protected static void Sort(string domain, params bool[] keep)
+    {
+        Play("click DTI_domain_" + domain, "click GeneralClick");
+        foreach (bool k in keep) Play("drag " + Find("Draggable").transform.GetChild(0).name + (k ? " File" : " Trash"));
     }
 
     /// <summary>Answers the next file dialog titled so under Xvfb: the path typed and Return, or Escape when null.</summary>
