@@ -56,6 +56,7 @@ public abstract class Game : IDisposable
         new Thread(() =>
         {
             string window = Xdotool("search --sync --onlyvisible --name ^" + title + "$").Split('\n')[0];
+            Thread.Sleep(1000);
             Xdotool("windowfocus --sync " + window);
             Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
             if (path != null) Xdotool("key Return");

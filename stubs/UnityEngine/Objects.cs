@@ -343,7 +343,7 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToArray()) Destroyed(child.gameObject);
         }
 
-        /// <summary>Calls the script's message method, where it has one; an exception is logged, as the engine does.</summary>
+        /// <summary>Calls the script's message method, where it has one.</summary>
         internal static void Call(Component c, string name)
         {
             Type type = c.GetType();
@@ -357,7 +357,8 @@ namespace UnityEngine
             if (m != null) Run(() => m.Invoke(c, null));
         }
 
-        static bool Run(Func<object> f)
+        /// <summary>An exception in a script is logged and the game goes on, as in the engine.</summary>
+        internal static bool Run(Func<object> f)
         {
             try { return f() is bool b && b; }
             catch (Exception e)

@@ -184,7 +184,7 @@ namespace UnityEngine.EventSystems
         static GameObject Send<T>(GameObject hit, Action<T> call)
         {
             GameObject target = hit == null ? null : Handler<T>(hit);
-            if (target != null) foreach (T h in Handlers<T>(target)) call(h);
+            if (target != null) foreach (T h in Handlers<T>(target)) Engine.Run(() => { call(h); return null; });
             return target;
         }
 
