@@ -25,6 +25,9 @@ public class ReportTests : Game
 
         AnswerDialog("Save As", pdf);
         Play("click PDFBttn");
+        var images = Process.Start(new ProcessStartInfo("pdfimages", "-list " + pdf) { UseShellExecute = false, RedirectStandardOutput = true })
+            .StandardOutput.ReadToEnd();
+        Assert.Contains(" 64    64 ", images);
         var text = Process.Start(new ProcessStartInfo("pdftotext", "-layout " + pdf + " -") { UseShellExecute = false, RedirectStandardOutput = true })
             .StandardOutput.ReadToEnd();
         int Where(string s) { int i = text.IndexOf(s); Assert.True(i >= 0, s + " is not in\n" + text); return i; }
