@@ -50,16 +50,23 @@ public abstract class Game : IDisposable
         foreach (bool k in keep) Play("drag " + Find("Draggable").transform.GetChild(0).name + (k ? " File" : " Trash"));
     }
 
-    /// <summary>Answers the next file dialog titled so under Xvfb: the path typed and Return, or Escape when null.</summary>
+    /// <summary>Answers, under Xvfb, the file dialog titled so that the next click opens (a window of that title already there
+    /// is not it): the path typed and Return, or Escape when null; again while the dialog stays open, as a slow one misses keys.</summary>
     protected static void AnswerDialog(string title, string path)
     {
+        string search = "search --onlyvisible --name \"^" + title + "$\"";
+        string[] before = Xdotool(search).Split('\n');
         new Thread(() =>
         {
-            string window = Xdotool("search --sync --onlyvisible --name ^" + title + "$").Split('\n')[0];
+            string window = null;
+            for (; window == null; Thread.Sleep(200)) window = Xdotool(search).Split('\n').Except(before).FirstOrDefault(w => w.Length > 0);
             Thread.Sleep(1000);
-            Xdotool("windowfocus --sync " + window);
-            Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
-            if (path != null) Xdotool("key Return");
+            for (bool open = true; open; open = Enumerable.Range(0, 50).All(_ => { Thread.Sleep(200); return Xdotool(search).Split('\n').Contains(window); }))
+            {
+                Xdotool("windowfocus --sync " + window);
+                Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
+                if (path != null) Xdotool("key Return");
+            }
         }) { IsBackground = true }.Start();
     }
 

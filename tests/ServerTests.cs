@@ -55,9 +55,11 @@ public class ServerTests : Game
     public void PostedDataComesBackNewestFirst()
     {
         var net = new GameObject("net").AddComponent<NetworkTools>();
-        net.POST("http://game.example/game-user/5", "first");
-        net.POST("http://game.example/game-user/5", "a & b = \"c\"");
-        var answer = JsonUtility.FromJson<WebData>(net.GET("http://game.example/game-user/5").text);
+        Assert.Null(net.POST("http://game.example/game-user/5", "first").error);
+        Assert.Null(net.POST("http://game.example/game-user/5", "a & b = \"c\"").error);
+        var get = net.GET("http://game.example/game-user/5");
+        Assert.Null(get.error);
+        var answer = JsonUtility.FromJson<WebData>(get.text);
         Assert.Equal("5", answer.id);
         Assert.Equal(new[] { "a & b = \"c\"", "first" }, answer.data.ConvertAll(d => d.data));
         Assert.Equal("", net.GET("http://game.example/game-user/6").text);

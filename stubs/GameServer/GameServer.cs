@@ -3,6 +3,7 @@
 // Listens on 127.0.0.1:PORT, reached as a proxy (the game keeps its own address: http_proxy=http://127.0.0.1:PORT).
 // GET /game-user/<id>: that user's record, {"id", "data": [{"data", "date"}, ...]} newest first; 404, empty, when unknown.
 // POST /game-user/<id> with the form field data: puts {data, date} first in that user's record, kept as FOLDER/<id>.json.
+// One request a connection: the answer says so to a proxy's client too (Proxy-Connection), or Mono sends the next request on it.
 using System;
 using System.IO;
 using System.Linq;
@@ -66,7 +67,7 @@ public static class GameServer
             answer = JObject.Parse(File.ReadAllText(file)).ToString(Newtonsoft.Json.Formatting.None);
         }
         byte[] bytes = Encoding.UTF8.GetBytes(answer);
-        Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n");
+        Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: " + bytes.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
         stream.Write(bytes, 0, bytes.Length);
     }
 
