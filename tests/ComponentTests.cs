@@ -38,10 +38,8 @@ public class ComponentTests : Game
     {
         string file = Path.Combine(Dir, "notes.txt");
         File.WriteAllText(file, "x");
-        AnswerDialog("Open", file);
-        Assert.Equal(file, OpenWindowsFile.OpenDialog(Environment.SpecialFolder.UserProfile));
-        AnswerDialog("Open", null);
-        Assert.Equal("", OpenWindowsFile.OpenImageDialog(Environment.SpecialFolder.UserProfile));
+        Assert.Equal(file, AnswerDialog("Open", file, () => OpenWindowsFile.OpenDialog(Environment.SpecialFolder.UserProfile)));
+        Assert.Equal("", AnswerDialog("Open", null, () => OpenWindowsFile.OpenImageDialog(Environment.SpecialFolder.UserProfile)));
     }
 
     [Fact]

@@ -50,24 +50,29 @@ public abstract class Game : IDisposable
         foreach (bool k in keep) Play("drag " + Find("Draggable").transform.GetChild(0).name + (k ? " File" : " Trash"));
     }
 
-    /// <summary>Answers, under Xvfb, the file dialog titled so that the next click opens (a window of that title already there
-    /// is not it): the path typed and Return, or Escape when null; again while the dialog stays open, as a slow one misses keys.</summary>
-    protected static void AnswerDialog(string title, string path)
+    /// <summary>Runs the call that opens the file dialog titled so (a window of that title already there is not it) and,
+    /// under Xvfb, answers the dialog while the call runs: the path typed and Return, or Escape when null; again every
+    /// 10 s until the call returns, as a slow dialog misses keys. Returns what the call returned.</summary>
+    protected static string AnswerDialog(string title, string path, Func<string> open)
     {
-        string search = "search --onlyvisible --name \"^" + title + "$\"";
+        string search = "search --onlyvisible --maxdepth 1 --name \"^" + title + "$\"";
         string[] before = Xdotool(search).Split('\n');
-        new Thread(() =>
+        var done = new ManualResetEvent(false);
+        var answer = new Thread(() =>
         {
             string window = null;
-            for (; window == null; Thread.Sleep(200)) window = Xdotool(search).Split('\n').Except(before).FirstOrDefault(w => w.Length > 0);
-            Thread.Sleep(1000);
-            for (bool open = true; open; open = Enumerable.Range(0, 50).All(_ => { Thread.Sleep(200); return Xdotool(search).Split('\n').Contains(window); }))
-            {
-                Xdotool("windowfocus --sync " + window);
-                Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
-                if (path != null) Xdotool("key Return");
-            }
-        }) { IsBackground = true }.Start();
+            for (int ms = 0; !done.WaitOne(200); ms += 200)
+                if (window == null) { window = Xdotool(search).Split('\n').Except(before).FirstOrDefault(w => w.Length > 0); ms = 0; }
+                else if (ms % 10000 == 1000)
+                {
+                    Xdotool("windowfocus --sync " + window);
+                    Xdotool(path == null ? "key Escape" : "key ctrl+a type --delay 20 " + path);
+                    if (path != null) Xdotool("key Return");
+                }
+        }) { IsBackground = true };
+        answer.Start();
+        try { return open(); }
+        finally { done.Set(); answer.Join(); }
     }
 
     static string Xdotool(string args)

@@ -30,15 +30,13 @@ public class PlayerSetupTests : Game
         var picture = ScreenIntro.Instance.PlayerPicture;
 
         Play("click PlayerMask");
-        AnswerDialog("Open", null);
-        Play("click LoadAvatar");
+        AnswerDialog("Open", null, () => Play("click LoadAvatar"));
         Assert.Same(picture.ImSilhouette.texture, picture.PlayerRawImage.texture);
         Assert.Null(Find("AvatarDialog(Clone)"));
         Assert.False(PlayerPrefs.HasKey("PlayerPicture"));
 
         Play("click PlayerMask");
-        AnswerDialog("Open", file);
-        Play("click LoadAvatar");
+        AnswerDialog("Open", file, () => Play("click LoadAvatar"));
         Assert.Equal(5, picture.PlayerRawImage.texture.width);
         Assert.Equal(4, picture.PlayerRawImage.texture.height);
         Assert.Null(Find("AvatarDialog(Clone)"));

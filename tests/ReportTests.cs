@@ -19,12 +19,10 @@ public class ReportTests : Game
         Play("click ScreenTopicSummary/NextBttn");
 
         string pdf = Path.Combine(Dir, "roadmap.pdf");
-        AnswerDialog("Save As", null);
-        Play("click PDFBttn");
+        AnswerDialog("Save As", null, () => Play("click PDFBttn"));
         Assert.Empty(Directory.GetFiles(Dir, "*.pdf"));
 
-        AnswerDialog("Save As", pdf);
-        Play("click PDFBttn");
+        AnswerDialog("Save As", pdf, () => Play("click PDFBttn"));
         var images = Process.Start(new ProcessStartInfo("pdfimages", "-list " + pdf) { UseShellExecute = false, RedirectStandardOutput = true })
             .StandardOutput.ReadToEnd();
         Assert.Contains(" 64    64 ", images);
