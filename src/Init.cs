@@ -19,7 +19,6 @@ public class Init : MonoBehaviour
     // Awake is called when the script instance is being loaded
     void Awake ()
     {
-		SceneManager.LoadSceneAsync("MainScene");
 		string user_id = string.Empty;
 		// get user id param
 		var absoluteUrl = Application.absoluteURL;
@@ -61,14 +60,17 @@ public class Init : MonoBehaviour
                 Output.text += "\n" + www.text;
                 // Convert incoming data
 				WebData webdata = JsonUtility.FromJson<WebData>(www.text);
-                string unescapedJSON = webdata.data[0].data;
-				PlayerData playerData = new PlayerData();
-                JsonUtility.FromJsonOverwrite(unescapedJSON, playerData);
-                // Load data 
-				SavePlayerData(playerData);
-				// Load scene
-				SceneManager.LoadSceneAsync("MainScene");
+                if (webdata.data != null && webdata.data.Count > 0)
+                {
+                    string unescapedJSON = webdata.data[0].data;
+                    PlayerData playerData = new PlayerData();
+                    JsonUtility.FromJsonOverwrite(unescapedJSON, playerData);
+                    // Load data 
+                    SavePlayerData(playerData);
+                }
             }
+			// Load scene
+			SceneManager.LoadSceneAsync("MainScene");
 			Debug.Log("Init Complete!");
         }
     }

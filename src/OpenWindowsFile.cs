@@ -12,7 +12,7 @@ public class OpenWindowsFile : MonoBehaviour {
 	}
 
 	public static string OpenDialog(Environment.SpecialFolder path) {
-		OpenFileDialog ofd = new OpenFileDialog();
+		using OpenFileDialog ofd = new OpenFileDialog();
 		ofd.InitialDirectory = Environment.GetFolderPath(path);
 		if (ofd.ShowDialog() == DialogResult.OK) {
 			return ofd.FileName;
@@ -22,7 +22,7 @@ public class OpenWindowsFile : MonoBehaviour {
 	}
 
 	public static string OpenImageDialog(Environment.SpecialFolder path) {
-		OpenFileDialog ofd = new OpenFileDialog();
+		using OpenFileDialog ofd = new OpenFileDialog();
 		ofd.Filter = "Image Files (BMP, JPG, PNG)|*.BMP;*.JPG;*.JPEG;*.PNG|All files (*.*)|*.*";
 		ofd.InitialDirectory = Environment.GetFolderPath(path);
 		if (ofd.ShowDialog() == DialogResult.OK) {

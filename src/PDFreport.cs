@@ -159,7 +159,7 @@ public static class PDFReport
         MigraDoc.DocumentObjectModel.Shapes.Image image = section.AddImage(UnityEngine.Application.streamingAssetsPath + "/RL_Logo_with_globe.png");
         image.Width = "6cm";
         image.Left = (A4Width - (double)image.Width) / 2;
-        image.RelativeHorizontal = MigraDoc.DocumentObjectModel.Shapes.RelativeHorizontal.Margin;
+        image.RelativeHorizontal = MigraDoc.DocumentObjectModel.Shapes.RelativeHorizontal.Page;
 
         //Header material
 

@@ -89,7 +89,7 @@ public class PlayerPicture : MonoBehaviour
     {
         //Listeners
         PlayerNameBttn.onClick.RemoveListener(StartEditing);
-        PlayerNameInput.onEndEdit.RemoveListener((string txt) => { NameEditingComplete(); });
+        PlayerNameInput.onEndEdit.RemoveAllListeners();
     }
 
     void OnDestroy()
@@ -128,7 +128,7 @@ public class PlayerPicture : MonoBehaviour
             Controller.PlayerData.PlayerName = PlayerNameInput.text;
             Controller.SavePlayerData();
         }
-        ShowPlayer();
+        if (Controller.PlayerData.PlayerName != string.Empty) ShowPlayer();
     }
     private void StartEditing()
     {
@@ -201,8 +201,8 @@ public class PlayerPicture : MonoBehaviour
         }
         else if (tex == ImDefault.texture)
         {
-            //Setting a null texture as default user image time
-            Controller.PlayerData.PlayerPicture = null;
+            //The default image is the user image; it is not kept in PlayerPrefs
+            Controller.PlayerData.PlayerPicture = tex;
         }
         else
         {

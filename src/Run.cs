@@ -7,7 +7,7 @@ public static class Run
 	{
 		try
 		{
-			Process p = new Process();  
+			using Process p = new Process();  
 			p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 			p.StartInfo.CreateNoWindow = true;        		
 			p.StartInfo.UseShellExecute = false;     

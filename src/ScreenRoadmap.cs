@@ -102,7 +102,7 @@ public class ScreenRoadmap : ScreenBase
 
 		foreach (GameObject icon in stepIcons)
 		{
-			icon.transform.SetParent(StepContentList.transform);
+			icon.transform.SetParent(StepContentList.transform, false);
 		}
 
         DomainIconAction.OnClickDomain += GotoTopicSummary;

@@ -147,8 +147,10 @@ public class DomainTests : Game
         Controller.AddStepData(PathwayEnum.Family, 0, new Step("family_contact") { name = "A", StepText = "Call", Phase = 2 });
         Controller.AddStepData(PathwayEnum.Family, 1, new Step("family_children") { name = "B", StepText = "Visit" });
         Controller.AddStepData(PathwayEnum.Health, 0, new Step("health_doctor") { name = "C", StepText = "Book", Phase = 0 });
+        ((ScreenRoadmap)Controller.Instance.ScreenRoadmap).StepContentList.transform.localPosition = new Vector2(0, -300);
         Play("click ScreenTopicSummary/NextBttn");
         Assert.Equal(new[] { "B", "C", "A" }, Find("StepContentList").transform.Cast<Transform>().Select(t => t.name));
+        Assert.Equal(0f, Find("A").transform.localPosition.y);
         Assert.Equal("Call", Find<Text>("A/StepText").text);
         Assert.Equal("Contact", Find<Text>("A/TopicText").text);
         Assert.Equal(PhaseConfigGroup.PhaseList[2].Colour.b / 255f, Find<Image>("A").color.b);

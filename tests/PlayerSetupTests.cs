@@ -10,7 +10,12 @@ public class PlayerSetupTests : Game
     public void NameIsSavedAndAnEmptyNameIsNot()
     {
         Start();
-        Play("click EN", "click BttnStart", "type PlayerNameInput Ana");
+        Play("click EN", "click BttnStart", "type PlayerNameInput");
+        Assert.NotNull(Find("PlayerNameInput"));
+        Assert.False(ScreenIntro.Instance.PlayerPicture.SettingsBttn.interactable);
+        Assert.Null(Find("ScreenIntro/NextBttn"));
+
+        Play("type PlayerNameInput Ana");
         Assert.Equal("Ana", JsonUtility.FromJson<PlayerData>(PlayerPrefs.GetString("PlayerData")).PlayerName);
         Assert.Equal("Ana", Find<Text>("PlayerName").text);
         Assert.Null(Find("PlayerNameInput"));
@@ -41,8 +46,6 @@ public class PlayerSetupTests : Game
         Assert.Equal(4, picture.PlayerRawImage.texture.height);
         Assert.Null(Find("AvatarDialog(Clone)"));
 
-        Play("click PlayerMask", "click DefaultAvatar");
-        Assert.Same(picture.ImDefault.texture, picture.PlayerRawImage.texture);
         Play("click PlayerMask", "click Cancel");
         Assert.Null(Find("AvatarDialog(Clone)"));
         var output = new StringWriter();
@@ -52,6 +55,10 @@ public class PlayerSetupTests : Game
         Console.SetOut(stdout);
         Assert.Equal("OpenURL http://avatarmaker.com", output.ToString().Trim());
         Assert.Null(Find("AvatarDialog(Clone)"));
+
+        Play("click PlayerMask", "click DefaultAvatar", "type PlayerNameInput Ana");
+        Assert.Same(picture.ImDefault.texture, picture.PlayerRawImage.texture);
+        Assert.True(Controller.PlayerData.SetupValid);
 
         Start();
         var kept = new Texture2D(1, 1);

@@ -49,6 +49,16 @@ public class ServerTests : Game
         Assert.Contains("GET http://game.example/game-user/7\nDone!\n", Scenes.InitOutput.text);
         Assert.Contains("404", Scenes.InitOutput.text);
         Assert.Equal("Local", Controller.PlayerData.PlayerName);
+
+        File.WriteAllText(Path.Combine(records, "8.json"), "{\"id\":\"8\",\"data\":[]}");
+        TextWriter stderr = System.Console.Error;
+        var log = new StringWriter();
+        System.Console.SetError(log);
+        Start("http://game.example/?user_id=8");
+        System.Console.SetError(stderr);
+        Assert.Contains("Done!\n{\"id\":\"8\",\"data\":[]}", Scenes.InitOutput.text);
+        Assert.Contains("Init Complete!", log.ToString());
+        Assert.Equal("Local", Controller.PlayerData.PlayerName);
     }
 
     [Fact]
