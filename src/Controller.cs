@@ -3,7 +3,7 @@ using UnityEngine;
 using l10n;
 
 /// <summary>
-/// Contorller - manages app, centralized hub
+/// Controller - manages app, centralized hub
 /// </summary>
 public class Controller : MonoBehaviour {
 	public static Controller Instance;
@@ -116,7 +116,7 @@ public class Controller : MonoBehaviour {
 		return pathway.Completed;
 	}
 
-	public static void AddProirity(PathwayEnum domain, Priority priority) {
+	public static void AddPriority(PathwayEnum domain, Priority priority) {
 		Pathway pathway = GetPathway(domain);
 		if (!pathway.Priorities.Contains(priority)) {
 			pathway.Priorities.Add(priority);

@@ -130,7 +130,7 @@ public class ScreenTopics : ScreenBase {
             priority.Active = false;
         }
 
-        Controller.AddProirity (ScreenBase.DomainItem.DomainName, priority);
+        Controller.AddPriority (ScreenBase.DomainItem.DomainName, priority);
         StartCoroutine (Disappear (eventData));
     }
 

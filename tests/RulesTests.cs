@@ -66,8 +66,8 @@ public class RulesTests : Game
         Assert.False(Controller.IsPathwayComplete(PathwayEnum.Morals));
 
         var topic = new Priority(0, "family_contact", "family_contact_desc");
-        Controller.AddProirity(PathwayEnum.Family, topic);
-        Controller.AddProirity(PathwayEnum.Family, topic);
+        Controller.AddPriority(PathwayEnum.Family, topic);
+        Controller.AddPriority(PathwayEnum.Family, topic);
         Controller.UpdatePriorityState(PathwayEnum.Family, "family_contact", true);
         Controller.AddStepData(PathwayEnum.Family, 0, new Step("family_contact") { StepText = "one" });
         Controller.AddStepData(PathwayEnum.Family, 0, new Step("family_contact") { StepText = "two" });
