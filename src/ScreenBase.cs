@@ -159,14 +159,14 @@ public abstract class ScreenBase : MonoBehaviour
 
 	protected void ShowPlayerPicture(bool nav=true)
 	{
-		PlayerPicture camView = ScreenIntro.Instance.PlayerPicture;
+		PlayerPicture introPicture = ScreenIntro.Instance.PlayerPicture;
 
-		PlayerPicture pp = GameObject.Instantiate(camView); 
+		PlayerPicture pp = GameObject.Instantiate(introPicture); 
 		
 		pp.transform.SetParent(gameObject.transform, false);
 		pp.transform.SetAsFirstSibling();
 
-		PlayerPicture.instance.FormatPicture(camView.PlayerRawImage.texture);
+		PlayerPicture.instance.FormatPicture(introPicture.PlayerRawImage.texture);
 
 		Destroy(pp.PlayerNameInput.gameObject);
 		Destroy(pp.GetComponent<PlayerPicture>());
