@@ -25,10 +25,10 @@ public static class PDFReport
         timestamp = DateTime.Now;
         var fileName = "Pathways_" + Controller.PlayerData.PlayerName + "_" + timestamp.ToString("yyyy-MM-dd_HH-mm-ss");
         //Instantiate the PDF renderer
-        PdfDocumentRenderer Renderer = new PdfDocumentRenderer(true);
+        PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
         //Create, Defines & Renders the document
-        CreateDocument(Renderer);
-        Renderer.RenderDocument();
+        CreateDocument(renderer);
+        renderer.RenderDocument();
 
         //Finally, convert to PDF
         SaveFileDialog saveFileDialog = new SaveFileDialog();
@@ -43,13 +43,13 @@ public static class PDFReport
         if (result == DialogResult.OK)
         {
             // Save the document...
-            Renderer.PdfDocument.Save(saveFileDialog.FileName);
+            renderer.PdfDocument.Save(saveFileDialog.FileName);
             //After save we open the saved file
             Process.Start(saveFileDialog.FileName);
         }
         else
         {
-            Renderer.PdfDocument.Close();
+            renderer.PdfDocument.Close();
         }
     }
 
@@ -127,7 +127,7 @@ public static class PDFReport
         Document document = new Document();
         document.Info.Title = "Real LIfe Pathway outcome";
         document.Info.Subject = "The Pathways program asks the participant to consider up to 12 pathways (Accommodation, Employment, Finance, Morals, Attitude, Health, Insurance, Addiction, Social Network, Family, Friends and Education) and record issues under these topic hedings.";
-        document.Info.Keywords = "Real Life, pathway, pathways, Accommodation, Employment, Finance, Morals, Attitude, Health, Insurance, Addiction, Social Network, Family, Friends, Education"; ;
+        document.Info.Keywords = "Real Life, pathway, pathways, Accommodation, Employment, Finance, Morals, Attitude, Health, Insurance, Addiction, Social Network, Family, Friends, Education";
 
         // Styles used to format text in the MigraDocument
         DefineStyles(document);
@@ -425,8 +425,6 @@ public static class PDFReport
     }
     public static string Get_StreamingAssets_Path()
     {
-        string path = string.Empty;
-        path = "file:///" + UnityEngine.Application.streamingAssetsPath;
-        return path;
+        return "file:///" + UnityEngine.Application.streamingAssetsPath;
     }
 }//End of Class
