@@ -12,16 +12,16 @@ public class PhaseConfigGroup : MonoBehaviour
     public static List<PhaseConfig> PhaseList;
     void Awake()
     {
-        List<PhaseConfig> temp = new List<PhaseConfig>();
-        temp.Add(Preparation);
-        temp.Add(FourtyEightHours);
-        temp.Add(ThreeMonths);
-        temp.Add(FirstYear);
-        temp.Add(Future);
-        PhaseList = temp;
+        List<PhaseConfig> phaseList = new List<PhaseConfig>();
+        phaseList.Add(Preparation);
+        phaseList.Add(FourtyEightHours);
+        phaseList.Add(ThreeMonths);
+        phaseList.Add(FirstYear);
+        phaseList.Add(Future);
+        PhaseList = phaseList;
     }
-    public static PhaseConfig Item(PhaseEnum nom)
+    public static PhaseConfig Item(PhaseEnum phaseName)
     {
-        return PhaseList.Find(x => x.PhaseName == nom);
+        return PhaseList.Find(x => x.PhaseName == phaseName);
     }
 }

@@ -172,7 +172,7 @@ public class PlayerPicture : MonoBehaviour
     /// 
     public void ShowPicture(string path)
     {
-        Texture2D tex = new Texture2D(1, 1);
+        Texture2D tex;
         if (path == "default")
         {
             tex = null;

@@ -40,7 +40,7 @@ public class ScreenSettings : ScreenBase
 		ConfirmationDialog conf 		= DisplayConfirmationDialog();
 		conf.MessageText.text			= msg;
 		conf.modalYes					+= ConfirmPlayerReset;
-		conf.modalNo					+= noMethod;
+		conf.modalNo					+= CancelPlayerReset;
 	}
 
 	private void ConfirmPlayerReset()
@@ -49,7 +49,7 @@ public class ScreenSettings : ScreenBase
 		SwitchViews(Controller.Instance.ScreenSplash);
 	}
 
-	private void noMethod() {}
+	private void CancelPlayerReset() {}
 
 	public void Quit()
 	{

@@ -97,7 +97,7 @@ public class ScreenTopicSummary : ScreenBase {
             p.priorityName = ScreenBase.pathway.Priorities [i].PriorityName;
             p.SetActive (ScreenBase.pathway.Priorities [i].Active);
         }
-        NextBttn.interactable = Controller.PlayerData.SavedPathways.Exists (x => x.Priorities.Exists (y => y.Active)) ? true : false;
+        NextBttn.interactable = Controller.PlayerData.SavedPathways.Exists (x => x.Priorities.Exists (y => y.Active));
     }
 
     #region EVENT HANDLERS

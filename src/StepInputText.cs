@@ -126,8 +126,8 @@ public class StepInputText : MonoBehaviour
     public delegate void InputTextEventHandler(int idx, Step step);
     public static event InputTextEventHandler DoSaveStep;
 
-    public delegate void InputTextEvent2Handler(int idx);
-    public static event InputTextEvent2Handler DoDeleteStep;
+    public delegate void InputTextDeleteHandler(int idx);
+    public static event InputTextDeleteHandler DoDeleteStep;
 
     public void SetStep(int i, Step s)
     {
